@@ -12,10 +12,9 @@ public class EnemyPurpleScript : MonoBehaviour {
 	bool spawned = false;
 
 	/// <summary>
-	/// Runs only on first creation, not on later pool respawns, so reused instances do not restart
-	/// this sequence.
+	/// Runs on every spawn from the pool, so reused instances restart this sequence.
 	/// </summary>
-	void Start () {
+	void OnSpawned () {
 		moveCount = 0;
 		spawned = true;
 		endspot.y = Random.Range(50, 100);
