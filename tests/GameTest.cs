@@ -17,7 +17,8 @@ public abstract class GameTest {
 	protected string ScoreText => game.scoreText.text;
 
 	protected GameTest() {
-		CryptoPlayerPrefs.path = Path.GetTempFileName();
+		CryptoPlayerPrefs.path = Path.Combine(Path.GetTempPath(), "shooter-tests-prefs.txt");
+		File.Delete(CryptoPlayerPrefs.path);
 	}
 
 	protected void Press(string button) => player.gameObject.SendMessage(button);

@@ -73,6 +73,7 @@ public class SceneryTests : GameTest {
 		Assert.Equal(alphas.Take(top + 1).OrderBy(a => a), alphas.Take(top + 1));
 		var fading = alphas.Skip(top).Select(a => System.Math.Max(a, 0)).ToList();
 		Assert.Equal(fading.OrderByDescending(a => a), fading);
+		Assert.Contains(fading, a => a > 0.1f && a < 0.9f);
 		Assert.Equal(0, alphas.Last());
 	}
 
