@@ -58,7 +58,7 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public Transform transform { get; }
 		internal readonly List<Component> components = new List<Component>();
-		internal bool active = true, awoken;
+		internal bool active = true;
 
 		public GameObject() {
 			transform = new Transform { gameObject = this };
