@@ -20,8 +20,8 @@ public class EnemyHealthScript : MonoBehaviour {
 	bool spawned;
 
 	public void Awake(){
-		gameController = (GameControllerScript)GameObject.FindGameObjectWithTag("GameController").GetComponent(typeof(GameControllerScript));
-		soundController = (SoundControllerScript)GameObject.FindGameObjectWithTag("SoundController").GetComponent(typeof(SoundControllerScript));
+		gameController = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameControllerScript>();
+		soundController = GameObject.FindGameObjectWithTag("SoundController").GetComponent<SoundControllerScript>();
 
 	}
 
@@ -29,8 +29,8 @@ public class EnemyHealthScript : MonoBehaviour {
 		// Ignores hits while not spawned, so shots can't damage an enemy already returned to the
 		// pool.
 		if (other.tag == "shot" && spawned){
-			GotHit(((ShotScript)other.GetComponent(typeof(ShotScript))).damage);
-			((ShotScript)other.GetComponent(typeof(ShotScript))).Destroy();
+			GotHit(other.GetComponent<ShotScript>().damage);
+			other.GetComponent<ShotScript>().Destroy();
 		}
 			
 

@@ -61,16 +61,16 @@ public class EnemyOrangeScript : MonoBehaviour {
 			// Four shots spawned 10 units below the enemy, spread from -0.75 to 0.75 sideways,
 			// none going straight down.
 			Transform tripleShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
-			((EnemyShotScript)tripleShot.GetComponent(typeof(EnemyShotScript))).travelVector = new Vector3(-.75f,-1,0);
+			tripleShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(-.75f,-1,0);
 			
 			tripleShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
-			((EnemyShotScript)tripleShot.GetComponent(typeof(EnemyShotScript))).travelVector = new Vector3(-.25f,-1,0);
+			tripleShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(-.25f,-1,0);
 			
 			tripleShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
-			((EnemyShotScript)tripleShot.GetComponent(typeof(EnemyShotScript))).travelVector = new Vector3(.25f,-1,0);
+			tripleShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(.25f,-1,0);
 			
 			tripleShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
-			((EnemyShotScript)tripleShot.GetComponent(typeof(EnemyShotScript))).travelVector = new Vector3(.75f,-1,0);
+			tripleShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(.75f,-1,0);
 			yield return new WaitForSeconds(.9f);
 		}
 	}

@@ -75,7 +75,7 @@ public class EnemyPurpleScript : MonoBehaviour {
 		for(int i = 2; i < 15; i ++){
 			yield return new WaitForSeconds(waitBetweenShots);
 			tripleShot = PathologicalGames.PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x, transform.position.y - 1, 0), Quaternion.identity);
-			((EnemyShotScript)tripleShot.GetComponent(typeof(EnemyShotScript))).travelVector = new Vector3(0, -1, 0);
+			tripleShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(0, -1, 0);
 		}
 		yield return new WaitForSeconds(1);
 		moveCount ++;

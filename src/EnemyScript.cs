@@ -70,8 +70,8 @@ public class EnemyScript : MonoBehaviour
     {
         if (other.tag == "shot")
         {
-            GotHit(((ShotScript)other.GetComponent(typeof(ShotScript))).damage);
-            ((ShotScript)other.GetComponent(typeof(ShotScript))).Destroy();
+            GotHit(other.GetComponent<ShotScript>().damage);
+            other.GetComponent<ShotScript>().Destroy();
         }
     }
 

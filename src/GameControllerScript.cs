@@ -96,7 +96,7 @@ public class GameControllerScript : MonoBehaviour {
 			int random = Random.Range(1, 5);
 			for(int i = 0; i < 10; i++) {
 				Transform enemy = PoolManager.Pools["MainPool"].Spawn(enemy1.transform, this.transform.position, Quaternion.identity);
-				((MovingEnemyScript)enemy.GetComponent(typeof(MovingEnemyScript))).PlayAnim(random);
+				enemy.GetComponent<MovingEnemyScript>().PlayAnim(random);
 				yield return new WaitForSeconds(0.35f);
 			}
 			break;

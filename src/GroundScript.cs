@@ -16,7 +16,7 @@ public class GroundScript : MonoBehaviour {
 		}
 		
 		if (other.tag == "enemyShot") {
-            ((EnemyShotScript)other.GetComponent(typeof(EnemyShotScript))).Despawn();
+            other.GetComponent<EnemyShotScript>().Despawn();
 		}
 
 	}

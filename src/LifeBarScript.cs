@@ -34,15 +34,15 @@ public class LifeBarScript : MonoBehaviour {
 		// lives-1, which needs at least three heart sprites.
 		if (lives > 1) {
 			lives -= 1;
-           	((SpriteRenderer)heartSprites[lives].GetComponent(typeof(SpriteRenderer))).sprite = testSprite;
+           	heartSprites[lives].GetComponent<SpriteRenderer>().sprite = testSprite;
 			
-            StartCoroutine(((PlayerCollectScript)munchy.GetComponent(typeof(PlayerCollectScript))).Unhittable());
+            StartCoroutine(munchy.GetComponent<PlayerCollectScript>().Unhittable());
 
 		} else if (lives == 1) {
 			lives -= 1;
-           	((SpriteRenderer)heartSprites[lives].GetComponent(typeof(SpriteRenderer))).sprite = testSprite;
+           	heartSprites[lives].GetComponent<SpriteRenderer>().sprite = testSprite;
 			
-			((PlayerCollectScript)munchy.GetComponent(typeof(PlayerCollectScript))).GameOver();
+			munchy.GetComponent<PlayerCollectScript>().GameOver();
 
 			PoolManager.Pools["MainPool"].Spawn(explosion.transform, munchy.transform.position, Quaternion.identity);
 			
@@ -52,9 +52,9 @@ public class LifeBarScript : MonoBehaviour {
 			
 			yield return new WaitForSeconds(2f);
 
-            ((PlayerCollectScript)munchy.GetComponent(typeof(PlayerCollectScript))).SetScore();
+            munchy.GetComponent<PlayerCollectScript>().SetScore();
 
-			((GameControllerScript)GameObject.FindGameObjectWithTag("GameController").GetComponent(typeof(GameControllerScript))).SaveKillCount();
+			GameObject.FindGameObjectWithTag("GameController").GetComponent<GameControllerScript>().SaveKillCount();
 			
 			Application.LoadLevel("scoreScene");
 

@@ -55,7 +55,7 @@ public class PlayerCollectScript : MonoBehaviour {
 	private bool isFlickering = false;
 
 	public void Start () {
-		animator = GetComponent(typeof(Animator)) as Animator;
+		animator = GetComponent<Animator>();
 		endspot = transform.position;
 
 		StartCoroutine("MoveFX");
@@ -138,7 +138,7 @@ public class PlayerCollectScript : MonoBehaviour {
 		}
 		else if(other.tag == "enemyShot" && hitable){
 			StartCoroutine(lifeBar.MinusOneLife());			
-			((other.GetComponent(typeof(EnemyShotScript))) as EnemyShotScript).Despawn();
+			other.GetComponent<EnemyShotScript>().Despawn();
 		}
 	}
 
@@ -159,9 +159,9 @@ public class PlayerCollectScript : MonoBehaviour {
 		// visible.
 		for(int i = 0; i <= 15; i++) {
 		    if (i % 2 == 0)
-		    	(GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).enabled = false;
+		    	GetComponent<SpriteRenderer>().enabled = false;
 		    else
-		    	(GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).enabled = true;
+		    	GetComponent<SpriteRenderer>().enabled = true;
 		    yield return new WaitForSeconds(0.1f);
 		}
 		isFlickering = false;
@@ -281,13 +281,13 @@ public class PlayerCollectScript : MonoBehaviour {
 			StopCoroutine("Flicker");
 			StopCoroutine("MoveFX");
 		}
-		(GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).enabled = false;
+		GetComponent<SpriteRenderer>().enabled = false;
 		collider.enabled = false;
 		gameOver = true;
 	}
 
 	public void SetScore() {
 		scoreGO.score = gameController.score;
-		(GameObject.FindGameObjectWithTag("GooglePlay") as GameObject).SendMessage("SubmitScore", gameController.score);
+		GameObject.FindGameObjectWithTag("GooglePlay").SendMessage("SubmitScore", gameController.score);
 	}
 }

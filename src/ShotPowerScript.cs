@@ -32,7 +32,7 @@ public class ShotPowerScript : MonoBehaviour {
 
 	public void CollectedPowerUp (int newLevel) {
 		powerLevel = newLevel;
-		(powerBar.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = barSprites[powerLevel];
+		powerBar.GetComponent<SpriteRenderer>().sprite = barSprites[powerLevel];
 	}
 
 	public void FillPowerBar () {
@@ -60,7 +60,7 @@ public class ShotPowerScript : MonoBehaviour {
 				Vector3 fullScale = powerBar.transform.localScale;
 				fullScale.x = 27;
 				powerBar.transform.localScale = fullScale;
-				(powerBar.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = barSprites[powerLevel];
+				powerBar.GetComponent<SpriteRenderer>().sprite = barSprites[powerLevel];
 			}
         	yield return new WaitForSeconds (0.1f);
 		}

@@ -32,9 +32,9 @@ public class ShotScript : MonoBehaviour {
 
 	// Use this for initialization
 	public void Awake() {
-		soundController = (SoundControllerScript) GameObject.FindGameObjectWithTag("SoundController").GetComponent(typeof(SoundControllerScript));
+		soundController = GameObject.FindGameObjectWithTag("SoundController").GetComponent<SoundControllerScript>();
 		//when pooling the prefab refs might be lost use tags
-		munchyScript = (PlayerCollectScript) GameObject.FindGameObjectWithTag("Munchy").GetComponent(typeof(PlayerCollectScript));
+		munchyScript = GameObject.FindGameObjectWithTag("Munchy").GetComponent<PlayerCollectScript>();
 
 	}
 	

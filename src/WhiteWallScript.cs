@@ -18,21 +18,21 @@ public class WhiteWallScript : MonoBehaviour {
 	/// </summary>
 	public IEnumerator MakeInvisible () {
 		float alpha = 1;
-		Color color = (GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color;
+		Color color = GetComponent<SpriteRenderer>().color;
 		color.a = alpha;
-		(GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color = color;
+		GetComponent<SpriteRenderer>().color = color;
 		while (alpha > 0){
 			alpha -= fadeSpeed * Time.deltaTime;
-			color = (GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color;
+			color = GetComponent<SpriteRenderer>().color;
 			color.a = alpha;
-			(GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color = color;
+			GetComponent<SpriteRenderer>().color = color;
 			yield return null;
 		}
 		// The last step can leave alpha below zero, so it is pinned to 0.
 		alpha = 0;
-		color = (GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color;
+		color = GetComponent<SpriteRenderer>().color;
 		color.a = alpha;
-		(GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color = color;
+		GetComponent<SpriteRenderer>().color = color;
 	}
 
 	public void MakeInvisibleCoroutine() {
@@ -48,15 +48,15 @@ public class WhiteWallScript : MonoBehaviour {
 		Color color;
 		while (alpha < 1){
 			alpha += fadeSpeed * Time.deltaTime;
-			color = (GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color;
+			color = GetComponent<SpriteRenderer>().color;
 			color.a = alpha;
-			(GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color = color;
+			GetComponent<SpriteRenderer>().color = color;
 			yield return null;
 		}
 		alpha = 0;
-		color = (GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color;
+		color = GetComponent<SpriteRenderer>().color;
 		color.a = alpha;
-		(GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color = color;
+		GetComponent<SpriteRenderer>().color = color;
 		StartCoroutine(MakeInvisible());
 	}
 

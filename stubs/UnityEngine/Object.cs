@@ -23,7 +23,6 @@ namespace UnityEngine {
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Animation animation => GetComponent<Animation>();
 
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 
 		internal Component Copy() => (Component)MemberwiseClone();
@@ -98,8 +97,7 @@ namespace UnityEngine {
 		public void SendMessage(string methodName) => Host.Send(this, methodName);
 		public void SendMessage(string methodName, object value) => Host.Send(this, methodName, value);
 
-		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
+		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 	}
 
 	public class Transform : Component {
