@@ -5,9 +5,6 @@ using PathologicalGames;
 [System.Serializable]
 public class ShotCatcherScript : MonoBehaviour {
 
-	public ShotCatcherScript() {
-	}
-	
 	/// <summary>
 	/// Returns shots reaching this trigger to the pool; other tags are ignored.
 	/// </summary>

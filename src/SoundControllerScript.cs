@@ -21,9 +21,6 @@ public class SoundControllerScript : MonoBehaviour {
 	public AudioClip[] countDownSounds;
 	public AudioClip hitSound;
 	
-	public SoundControllerScript() {
-	}
-	
 	public void MoveSound () {
 		audio.PlayOneShot(moveSound);
 	}

@@ -7,11 +7,7 @@ using PathologicalGames;
 [System.Serializable]
 public class WhiteWallScript : MonoBehaviour {
 
-	public float fadeSpeed;
-
-	public WhiteWallScript() {
-		fadeSpeed = 4;
-	}
+	public float fadeSpeed = 4;
 
 	/// <summary>
 	/// Fades from opaque to clear at fadeSpeed per second; at 4 this takes 0.25 s.

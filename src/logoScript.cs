@@ -9,9 +9,6 @@ public class logoScript : MonoBehaviour {
 	
 	public GameObject popUpGO;
 	
-	public logoScript() {
-	}
-	
 	/// <summary>
 	/// Waits one frame after sending StartUp, then destroys the parent object.
 	/// </summary>

@@ -5,9 +5,6 @@ using PathologicalGames;
 [System.Serializable]
 public class rotate : MonoBehaviour {
 
-	public rotate() {
-	}
-		
 	/// <summary>
 	/// Spins 50 degrees per second about z, independent of frame rate.
 	/// </summary>
