@@ -77,7 +77,7 @@ public class GameControllerScript : MonoBehaviour {
 		DropSmallEnemies();		
 		StartCoroutine(WaitAndDropBigEnemies());
 		
-		return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
+		yield break;
 	}
 	
     /// <summary>
