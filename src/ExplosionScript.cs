@@ -4,23 +4,18 @@ public class ExplosionScript : MonoBehaviour {
 	
 	void OnSpawned () {
 	
-		int rotateY;
-		int rand;
-		
 		// Range(0, 2) yields 0 or 1, so each choice is a coin flip; x scale is set to ±1, dropping
 		// any prior magnitude.
 		if(Random.Range(0, 2) == 0)
 		{
-			rotateY = -1;
-			transform.localScale = new Vector3(rotateY, transform.localScale.y, transform.localScale.z);
+			transform.localScale = new Vector3(-1, transform.localScale.y, transform.localScale.z);
 		}
 		else
 		{
-			rotateY = 1;
-			transform.localScale = new Vector3(rotateY, transform.localScale.y, transform.localScale.z);
+			transform.localScale = new Vector3(1, transform.localScale.y, transform.localScale.z);
 		}
 		
-		rand = Random.Range(0, 2);
+		int rand = Random.Range(0, 2);
 		if (rand == 0)
 			GetComponent<Animator>().Play("expl", -1, 0);
 		else if (rand == 1)

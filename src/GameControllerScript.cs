@@ -58,10 +58,8 @@ public class GameControllerScript : MonoBehaviour {
 		Application.targetFrameRate = 60; 
 		googlePlay = GameObject.FindGameObjectWithTag("GooglePlay");
 		
-		float x = 0.5f;
-
 		Vector3 camPos = Camera.main.transform.position;
-		camPos.x = x;
+		camPos.x = 0.5f;
 
 		Camera.main.transform.position = camPos;
 

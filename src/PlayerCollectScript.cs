@@ -66,15 +66,13 @@ public class PlayerCollectScript : MonoBehaviour {
 		// second times movementSpeed, which StopMoving eases from 1 to 0; at 60 fps and speed 1
 		// that is about 1.42 units per frame.
 		if(movingL && transform.position.x > -84){
-			float newX = transform.position.x - 85*Time.deltaTime*movementSpeed;
 			var pos  = transform.position;
-			pos.x = newX; 
+			pos.x -= 85*Time.deltaTime*movementSpeed;
 			transform.position = pos; 
 		} else if(movingR && transform.position.x < 84) {
-			float newX2 = transform.position.x + 85*Time.deltaTime*movementSpeed;
-			var pos2 = transform.position;
-			pos2.x = newX2;
-			transform.position = pos2;
+			var pos = transform.position;
+			pos.x += 85*Time.deltaTime*movementSpeed;
+			transform.position = pos;
 		}
 	}
 

@@ -48,9 +48,8 @@ public class ShotPowerScript : MonoBehaviour {
 		// 1 at 60 fps, that is about 0.0167 per tick, so a full bar of 27 lasts roughly 160 s.
 		while(powerLevel > 0) {
 			if(powerBar.transform.localScale.x > 0) {
-				float newScale = powerBar.transform.localScale.x - decreaseSpeed*Time.deltaTime;
 				var scale = powerBar.transform.localScale;
-				scale.x = newScale; 
+				scale.x -= decreaseSpeed*Time.deltaTime;
 				powerBar.transform.localScale = scale;
 			} else {
 				// The level drops, the player copy is updated, and the bar refills with the new

@@ -90,10 +90,8 @@ public class ShotScript : MonoBehaviour {
 		// seconds at 60 fps takes about 18 frames.
 		while(t <=1.0f){
 			t += Time.deltaTime/seconds;       
-			var a = transform.position.x;
-			a = Mathf.Lerp(startpos,endpos,Mathf.SmoothStep(0.0f,1.0f,t));       
 			Vector3 pos = transform.position;
-			pos.x = a;
+			pos.x = Mathf.Lerp(startpos,endpos,Mathf.SmoothStep(0.0f,1.0f,t));
 			transform.position = pos;     
 			yield return null;    
 		}  

@@ -25,22 +25,19 @@ public class smallEnemyScript : MonoBehaviour {
 		}
 
 		if(moveRight) {
-			float newX = transform.position.x + speed*Time.deltaTime;
 			var pos  = transform.position;
-			pos.x = newX; 
+			pos.x += speed*Time.deltaTime;
 			transform.position = pos; 
 		} else {
-			float newX2 = transform.position.x - speed*Time.deltaTime;
-			var pos2 = transform.position;
-			pos2.x = newX2;
-			transform.position = pos2;
+			var pos = transform.position;
+			pos.x -= speed*Time.deltaTime;
+			transform.position = pos;
 		}
 
 		if(transform.position.y > -30) {
-			float newY = transform.position.y - 2*Time.deltaTime;
-			var pos3  = transform.position;
-			pos3.y = newY; 
-			transform.position = pos3; 
+			var pos = transform.position;
+			pos.y -= 2*Time.deltaTime;
+			transform.position = pos; 
 		}
 	}
 
