@@ -31,6 +31,7 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public const float PI = (float)Math.PI;
 		public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float Sin(float f) => (float)Math.Sin(f);
