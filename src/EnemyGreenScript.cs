@@ -64,16 +64,16 @@ public class EnemyGreenScript : MonoBehaviour {
 	public IEnumerator Shooting(){
 		// Five shots spawned 10 units below the enemy, spread from -0.75 to 0.75 sideways, all
 		// heading down.
-		Transform tripleShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
-		tripleShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(-.75f,-1,0);
-		tripleShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
-		tripleShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(-.3f,-1,0);
-		tripleShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
-		tripleShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(.3f,-1,0);
-		tripleShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
-		tripleShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(.75f,-1,0);
-		tripleShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
-		tripleShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(0,-1,0);
+		Transform spawnedShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
+		spawnedShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(-.75f,-1,0);
+		spawnedShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
+		spawnedShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(-.3f,-1,0);
+		spawnedShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
+		spawnedShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(.3f,-1,0);
+		spawnedShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
+		spawnedShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(.75f,-1,0);
+		spawnedShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
+		spawnedShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(0,-1,0);
 		yield return new WaitForSeconds(1);
 		// Two more moves follow the arrival move, three volleys in all, then the enemy leaves.
 		moveCount++;

@@ -60,17 +60,17 @@ public class EnemyOrangeScript : MonoBehaviour {
 		while (spawned){
 			// Four shots spawned 10 units below the enemy, spread from -0.75 to 0.75 sideways,
 			// none going straight down.
-			Transform tripleShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
-			tripleShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(-.75f,-1,0);
+			Transform spawnedShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
+			spawnedShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(-.75f,-1,0);
 			
-			tripleShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
-			tripleShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(-.25f,-1,0);
+			spawnedShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
+			spawnedShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(-.25f,-1,0);
 			
-			tripleShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
-			tripleShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(.25f,-1,0);
+			spawnedShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
+			spawnedShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(.25f,-1,0);
 			
-			tripleShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
-			tripleShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(.75f,-1,0);
+			spawnedShot = PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x,transform.position.y-10,0), Quaternion.identity);
+			spawnedShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(.75f,-1,0);
 			yield return new WaitForSeconds(.9f);
 		}
 	}

@@ -70,12 +70,12 @@ public class EnemyPurpleScript : MonoBehaviour {
 	{
 		float waitBetweenShots = 0.4f;
 		
-		Transform tripleShot = null;
+		Transform spawnedShot = null;
 		// Starting at 2 gives 13 shots, 0.4 s apart.
 		for(int i = 2; i < 15; i ++){
 			yield return new WaitForSeconds(waitBetweenShots);
-			tripleShot = PathologicalGames.PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x, transform.position.y - 1, 0), Quaternion.identity);
-			tripleShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(0, -1, 0);
+			spawnedShot = PathologicalGames.PoolManager.Pools["MainPool"].Spawn(shot.transform, new Vector3(transform.position.x, transform.position.y - 1, 0), Quaternion.identity);
+			spawnedShot.GetComponent<EnemyShotScript>().travelVector = new Vector3(0, -1, 0);
 		}
 		yield return new WaitForSeconds(1);
 		moveCount ++;
