@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (the host, which is not rebuilt): its objects, components and
 // behaviours, with only the members that the game's scripts call. Nothing is drawn or heard.
-using System;
 using System.Collections;
 using System.Linq;
 using System.Collections.Generic;
